@@ -272,15 +272,15 @@ namespace CardfileCE
         private static void SerializeProps(ref XmlDocument xdoc, ref XmlElement nodProps, PropType props)
         {
             XmlElement nodName = xdoc.CreateElement("Name");
-            nodName.InnerText = props.Name;
+            nodName.InnerText = Entitize(props.Name);
             nodProps.AppendChild(nodName);
 
             XmlElement nodAuthor = xdoc.CreateElement("Author");
-            nodAuthor.InnerText = props.Author;
+            nodAuthor.InnerText = Entitize(props.Author);
             nodProps.AppendChild(nodAuthor);
 
             XmlElement nodComments = xdoc.CreateElement("Comments");
-            nodComments.InnerText = props.Comments;
+            nodComments.InnerText = Entitize(props.Comments);
             nodProps.AppendChild(nodComments);
         }
 
@@ -302,7 +302,7 @@ namespace CardfileCE
             nodCard.AppendChild(nodHeader);
 
             XmlElement nodName = xdoc.CreateElement("Name");
-            nodName.InnerText = header.Name;
+            nodName.InnerText = Entitize(header.Name);
             nodHeader.AppendChild(nodName);
 
             XmlElement nodID = xdoc.CreateElement("ID");

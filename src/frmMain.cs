@@ -448,11 +448,11 @@ namespace CardfileCE
 					// remove the card
 					_cards.Items.Remove(card);
 
-					// remove the item from the list
-					lvCards.Items.Remove(item);
-
 					// save off cut card
 					_cardCache = card;
+
+					// remove the item from the list
+					lvCards.Items.Remove(item);
 
 					_cards.Dirty = true;
 				}
