@@ -162,13 +162,14 @@ namespace CardfileCE
 
         /// <summary>
         /// Maps the scroll position to how far the contact panel moves up. For example, a 400-pixel
-        /// panel in the 168-pixel substrate gives scrollInto 233, so Value 91 moves the panel up
-        /// 233 pixels. A panel shorter than the substrate gives a negative val and stays at top 0.
+        /// panel in the 168-pixel substrate gives scrollInto 233, so Value 82, the most a user can
+        /// reach with Maximum 91 and LargeChange 10, moves the panel up 233 pixels. A panel shorter
+        /// than the substrate gives a negative val and stays at top 0.
         /// </summary>
         private void vScrollBar_ValueChanged(object sender, System.EventArgs e)
         {
 
-            double pos = Convert.ToDouble(vScrollBar.Value) / Convert.ToDouble(vScrollBar.Maximum);
+            double pos = Convert.ToDouble(vScrollBar.Value) / Convert.ToDouble(vScrollBar.Maximum - vScrollBar.LargeChange + 1);
             double scrollInto = Convert.ToDouble(pnlContact.Height) - Convert.ToDouble(pnlSubstrate.Height) + 1;
             int val = Convert.ToInt32(pos * scrollInto);
             pnlContact.Top = val > 0 ? -val : 0;

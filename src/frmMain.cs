@@ -22,8 +22,8 @@ namespace CardfileCE
 		/// </summary>
 		private string _fileName = "";
 		/// <summary>
-		/// Last cut, copied or deleted card. While it is non-null, Paste stays enabled even with no
-		/// selection.
+		/// Last cut, copied or deleted card, or a copy of it once pasted. While it is non-null, Paste
+		/// stays enabled even with no selection.
 		/// </summary>
 		private CardType _cardCache = null;
 
@@ -293,11 +293,15 @@ namespace CardfileCE
 		{
 			bool fCancel = false;
 
-			// Yes saves, No discards, and Cancel makes this return true so the caller aborts.
+			// Yes saves, No discards, and Cancel makes this return true so the caller aborts. A Yes
+			// whose save is cancelled or fails leaves the deck dirty, which also returns true.
 			DialogResult result = MessageBox.Show("You have unsaved cards...save now?", "Save?", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 
 			if (result == DialogResult.Yes)
+			{
 				mnuFileSave_Click(null, null);
+				fCancel = _cards.Dirty;
+			}
 			else if (result == DialogResult.Cancel)
 				fCancel = true; 
 
@@ -336,16 +340,18 @@ namespace CardfileCE
 		// File Open
 		private void mnuFileOpen_Click(object sender, System.EventArgs e)
 		{
+			// unsaved cards are offered for save first; Cancel keeps the current deck
+			if (_cards != null && _cards.Dirty && PromptSave())
+				return;
+
 			// prompt for open file
 			OpenFileDialog openFileDialog = new OpenFileDialog();
 			openFileDialog.Filter = "CardFile File (*.crd)|*.crd|All Files (*.*)|*.*";
 
 			if (openFileDialog.ShowDialog() == DialogResult.OK)
 			{
-				_fileName = openFileDialog.FileName;
-
 				// open the file and show it
-				LoadCards(_fileName);
+				LoadCards(openFileDialog.FileName);
 				// ResetCardList accepts a null deck, which LoadCards leaves when the file holds no
 				// deck.
 				ResetCardList();
@@ -504,6 +510,9 @@ namespace CardfileCE
 			// add to list
 			lvCards.Items.Add(item);
 
+			// the next paste inserts a fresh copy, which takes its own ID
+			_cardCache = new CardType(_cardCache);
+
 			// update deck
 			_cards.Dirty = true;
 		}
@@ -599,6 +608,9 @@ namespace CardfileCE
 				// null.
 				if (_cards == null)
 					throw new NullReferenceException("Invalid card file");
+
+				// only a file that opened becomes the one Save writes to
+				_fileName = fileName;
 			}
 			catch(Exception ex)
 			{

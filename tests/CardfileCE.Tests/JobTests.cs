@@ -127,9 +127,15 @@ namespace CardfileCE.Tests
                 // opening the card again shows the header built from the stored fields
                 string name = null, email = null;
                 string[] phones = null;
+                int bottom = 0, shown = 0;
                 d.Answer("frmContact", delegate(Form f)
                 {
                     ContactPanel panel = Driver.Field<ContactPanel>(f, "pnlContact");
+                    // the farthest a user can drag the scroll bar shows the panel's bottom
+                    VScrollBar bar = Driver.Field<VScrollBar>(f, "vScrollBar");
+                    bar.Value = bar.Maximum - bar.LargeChange + 1;
+                    bottom = panel.Bottom;
+                    shown = Driver.Field<Panel>(f, "pnlSubstrate").Height;
                     name = Driver.Field<Label>(panel, "lblName").Text;
                     email = Driver.Field<Label>(panel, "lblEMail").Text;
                     ComboBox cmb = Driver.Field<ComboBox>(panel, "cmbPhone");
@@ -141,6 +147,7 @@ namespace CardfileCE.Tests
                 Assert.Equal("Smith, John Q", name);
                 Assert.Equal("john@example.org", email);
                 Assert.Equal(new string[] { "(H) 111", "(M) 333" }, phones);
+                Assert.InRange(bottom, 0, shown);
             }
         }
 
@@ -210,18 +217,23 @@ namespace CardfileCE.Tests
                 Assert.Equal(0, d.List.Items[0].ImageIndex);
                 Assert.Equal(0, d.Deck.Items[0].Header.ID);
 
+                // a second paste adds a separate card with its own ID
+                d.Click("Tools", "Paste");
+                Assert.NotSame(d.Deck.Items[0], d.Deck.Items[1]);
+                Assert.Equal(1, d.Deck.Items[1].Header.ID);
+
                 d.Select(0);
                 d.Click("Tools", "Copy");
                 d.Click("Tools", "Paste");
-                Assert.Equal(2, d.Deck.Items.Count);
-                Assert.Equal(1, d.Deck.Items[1].Header.ID);
-                Assert.Equal("First", d.List.Items[1].SubItems[1].Text);
-                Assert.Equal(2, d.Deck.NextID);
+                Assert.Equal(3, d.Deck.Items.Count);
+                Assert.Equal(2, d.Deck.Items[2].Header.ID);
+                Assert.Equal("First", d.List.Items[2].SubItems[1].Text);
+                Assert.Equal(3, d.Deck.NextID);
 
-                d.Select(1);
+                d.Select(2);
                 d.Click("Tools", "Delete");
-                Assert.Single(d.List.Items);
-                Assert.Single(d.Deck.Items);
+                Assert.Equal(2, d.List.Items.Count);
+                Assert.Equal(2, d.Deck.Items.Count);
                 Assert.True(d.Item("Tools", "Paste").Enabled);
             }
         }
@@ -276,7 +288,12 @@ namespace CardfileCE.Tests
             {
                 AddNote(d, "Kept", "");
 
+                // unsaved cards are offered for save first, and Cancel there opens nothing
+                d.Answer("MessageBoxForm", delegate(Form f) { Driver.Press(f, "Cancel"); });
+                d.Click("File", "Open");
+
                 string message = null;
+                d.Answer("MessageBoxForm", delegate(Form f) { Driver.Press(f, "No"); });
                 d.Answer("DialogForm", Driver.FileName(path, "Open"));
                 d.Answer("MessageBoxForm", delegate(Form f)
                 {
@@ -287,6 +304,11 @@ namespace CardfileCE.Tests
 
                 Assert.Contains("Incompatible card file.", message);
                 Assert.Equal("Kept", d.List.Items[0].SubItems[1].Text);
+
+                // the file that failed to open is not the one Save writes to
+                d.Answer("DialogForm", delegate(Form f) { Driver.Press(f, "Cancel"); });
+                d.Click("File", "Save");
+                Assert.Equal("<Cards><Version>2.0</Version><Card /></Cards>", File.ReadAllText(path));
             }
             File.Delete(path);
         }
@@ -336,6 +358,14 @@ namespace CardfileCE.Tests
                 // Yes saves through Save As before the window closes
                 string path = NewPath();
                 AddNote(d, "Saved on close", "");
+
+                // a Yes whose Save As is cancelled keeps the window and its cards
+                d.Answer("MessageBoxForm", delegate(Form f) { Driver.Press(f, "Yes"); });
+                d.Answer("DialogForm", delegate(Form f) { Driver.Press(f, "Cancel"); });
+                d.Main.Close();
+                Assert.True(d.Main.Visible);
+                Assert.True(d.Deck.Dirty);
+
                 d.Answer("MessageBoxForm", delegate(Form f) { Driver.Press(f, "Yes"); });
                 d.Answer("DialogForm", Driver.FileName(path, "Save"));
                 AnswerProps(d, "", "", "", "OK");
