@@ -355,7 +355,6 @@ namespace CardfileCE.Tests
                 Assert.Empty(d.List.Items);
                 Assert.False(d.Deck.Dirty);
 
-                // Yes saves through Save As before the window closes
                 string path = NewPath();
                 AddNote(d, "Saved on close", "");
 
@@ -366,6 +365,7 @@ namespace CardfileCE.Tests
                 Assert.True(d.Main.Visible);
                 Assert.True(d.Deck.Dirty);
 
+                // Yes saves through Save As before the window closes
                 d.Answer("MessageBoxForm", delegate(Form f) { Driver.Press(f, "Yes"); });
                 d.Answer("DialogForm", Driver.FileName(path, "Save"));
                 AnswerProps(d, "", "", "", "OK");
